@@ -234,6 +234,48 @@
             }
         }
 
+        [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDual)]
+        public class TabelaBalancas : TemplatePrinter
+        {
+            protected override Dictionary<string, object> GetData()
+            {
+                return new Dictionary<string, object> { { "Balancas", Storage.Balancas.Values.ToList() } };
+            }
+        }
+        [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDual)]
+        public class TabelaMoedas : TemplatePrinter
+        {
+            protected override Dictionary<string, object> GetData()
+            {
+                return new Dictionary<string, object> { { "Moedas", Storage.Moedas.Values.ToList() } };
+            }
+        }
+        [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDual)]
+        public class ListagemPrecos : TemplatePrinter
+        {
+            private List<PrecosLista> listas = new List<PrecosLista>();
+
+            public void addPrecos(PrecosLista precos)
+            {
+                listas.Add(precos);
+            }
+
+            protected override Dictionary<string, object> GetData()
+            {
+                // One table a list: a row for each raw material that the list prices.
+                var dictionary = new Dictionary<string, object>();
+                for (int i = 0; i < listas.Count; i++)
+                {
+                    var lista = listas[i];
+                    dictionary.Add(string.Format("Precos {0} ({1})", i + 1, lista.Moeda), Storage.MateriasPrimas.Values
+                        .Where(mp => lista.containsKey(mp.Id))
+                        .Select(mp => new { mp.Id, mp.Nome, Preco = lista[mp.Id] })
+                        .ToList());
+                }
+                return dictionary;
+            }
+        }
+
         internal class Utils
         {
             public static Dictionary<string, object> ObjectToDictonary(object obj)
