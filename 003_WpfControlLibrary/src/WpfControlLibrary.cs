@@ -1,27 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media.Animation;
+using com.torroria.domain;
+using com.torroria.domain.Abstract;
+using System.CodeDom.Compiler;
+using System.Collections;
+using System.ComponentModel;
+using System.Net;
+using System.Windows.Input;
+using System.IO;
+using Microsoft.Win32;
+using Microsoft.VisualBasic;
+using com.torroria.optimization;
+using UnitsNet;
+using Newtonsoft.Json.Linq;
+using static System.Windows.Clipboard;
+using UnitsNet.Units;
+
 namespace WpfControlLibrary
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
-    using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Data;
-    using System.Windows.Media.Animation;
-    using com.torroria.domain;
-    using com.torroria.domain.Abstract;
-    using System.CodeDom.Compiler;
-    using System.Collections;
-    using System.ComponentModel;
-    using System.Net;
-    using System.Windows.Input;
-    using System.IO;
-    using Microsoft.Win32;
-    using Microsoft.VisualBasic;
-    using com.torroria.optimization;
-    using UnitsNet;
-    using Newtonsoft.Json.Linq;
-    using static System.Windows.Clipboard;
-    using UnitsNet.Units;
     /// <summary>
     /// Classe para armazenar histórico de uma formulação com sua diferença em relação a formulação alvo
     /// </summary>
@@ -95,7 +96,7 @@ namespace WpfControlLibrary
             unit = (MassUnit)values[1];
 
             // The source value is always in kilograms; only the display uses the chosen unit.
-            return Mass.FromKilograms(newMass).ToString(unit, culture, "{0:N} {1}");
+            return string.Format(culture, "{0:N} {1}", Mass.FromKilograms(newMass).As(unit), Mass.GetAbbreviation(unit, culture));
 
         }
 

@@ -1,0 +1,12 @@
+using com.torroria.domain;
+
+namespace WpfControlLibrary {
+	public partial class WindowProblema : WindowBase {
+
+		public WindowProblema(Problema problema) {
+
+			InitializeComponent();
+			DataContext = problema;
+		}
+	}
+}
