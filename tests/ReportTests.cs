@@ -76,6 +76,38 @@ namespace tests
         }
 
         [Fact]
+        public void ProblemReportShowsObjectsInCellsByName()
+        {
+            var pdf = Path.Combine(folder, "problema.pdf");
+
+            new TemplateProblema { Problema = new Amostra().A }.ToPDF(pdf);
+
+            var text = PdfText(pdf);
+            Assert.Contains("Peixe", text);
+            Assert.Contains("Proteina", text);
+        }
+
+        [Fact]
+        public void PriceListingHoldsThePricedRawMaterialsOnly()
+        {
+            var amostra = new Amostra();
+            Storage.MateriasPrimas = new[] { amostra.Milho, amostra.Soja }.ToDictionary(mp => mp.Id);
+            var lista = new PrecosLista { Moeda = "GBP" };
+            lista.Precos[amostra.Milho.Id] = 0.25;
+            var listagem = new ListagemPrecos();
+            listagem.addPrecos(lista);
+            var pdf = Path.Combine(folder, "precos.pdf");
+
+            listagem.ToPDF(pdf);
+
+            var text = PdfText(pdf);
+            Assert.Contains("GBP", text);
+            Assert.Contains("Milho", text);
+            Assert.Contains("0.25", text);
+            Assert.DoesNotContain("Soja", text);
+        }
+
+        [Fact]
         public void AFailedRenderThrows()
         {
             var exception = Assert.Throws<Exception>(() => new TabelaMoedas().ToPDF(Path.Combine(folder, "missing", "moedas.pdf")));
