@@ -93,14 +93,8 @@ namespace com.torroria.optimization
 
                     solucao.Sensibilidades.Add(Sensibilidade(ConstraintType.LOTE, formula.Problema.Nome, formula.Lote, activities));
                     solucao.Sensibilidades.AddRange(formula.Nutrientes.Select(n => Sensibilidade(ConstraintType.NUTRIENTE, n.Item1.Nutriente.Nome, n.Item2, activities)));
-                    solucao.Sensibilidades.AddRange(formula.Variaveis.Select(v => new Sensibilidade
-                    {
-                        Tipo = ConstraintType.MATERIA_PRIMA,
-                        Nome = v.Item1.Nome,
-                        Valor = v.Item2.SolutionValue(),
-                        Dual = v.Item2.ReducedCost(),
-                        Limite = Limite(v.Item2.SolutionValue(), v.Item2.ReducedCost(), v.Item2.Lb(), v.Item2.Ub())
-                    }));
+                    solucao.Sensibilidades.AddRange(formula.Variaveis.Select(v =>
+                        Sensibilidade(ConstraintType.MATERIA_PRIMA, v.Item1.Nome, v.Item2.SolutionValue(), v.Item2.ReducedCost(), v.Item2.Lb(), v.Item2.Ub())));
                 }
                 solucaoMulti.CustoTotal = objective.Value();
                 solucaoMulti.Sensibilidade = stock.Select(s => Sensibilidade(ConstraintType.MATERIA_PRIMA, s.Item1.MateriaPrima.Nome, s.Item2, activities)).ToList();
@@ -136,15 +130,12 @@ namespace com.torroria.optimization
 
         private static Sensibilidade Sensibilidade(ConstraintType tipo, string nome, LpConstraint constraint, double[] activities)
         {
-            double valor = activities[constraint.Index()];
-            return new Sensibilidade
-            {
-                Tipo = tipo,
-                Nome = nome,
-                Valor = valor,
-                Dual = constraint.DualValue(),
-                Limite = Limite(valor, constraint.DualValue(), constraint.Lb(), constraint.Ub())
-            };
+            return Sensibilidade(tipo, nome, activities[constraint.Index()], constraint.DualValue(), constraint.Lb(), constraint.Ub());
+        }
+
+        private static Sensibilidade Sensibilidade(ConstraintType tipo, string nome, double valor, double dual, double min, double max)
+        {
+            return new Sensibilidade { Tipo = tipo, Nome = nome, Valor = valor, Dual = dual, Limite = Limite(valor, dual, min, max) };
         }
 
         /// <summary>
