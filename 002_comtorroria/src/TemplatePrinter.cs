@@ -153,8 +153,8 @@
                         process.BeginErrorReadLine();
 
                         // Every wait uses the full 60000 ms, so a slow run can block up to three
-                        // minutes. If any wait times out, the exit code is never checked and no
-                        // exception is raised, so a missing PDF goes unreported.
+                        // minutes. If any wait times out, the converter is stopped, its output is no
+                        // longer read, and the collected standard error text is thrown.
                         if (process.WaitForExit(timeout) && outputWaitHandle.WaitOne(timeout) && errorWaitHandle.WaitOne(timeout))
                         {
                             // Process completed. Check process.ExitCode here.
@@ -168,6 +168,13 @@
                                 default:
                                     throw new Exception(error.ToString());
                             }
+                        }
+                        else
+                        {
+                            if (!process.HasExited) process.Kill();
+                            process.CancelOutputRead();
+                            process.CancelErrorRead();
+                            throw new TimeoutException(error.ToString());
                         }
                     }
                 }
