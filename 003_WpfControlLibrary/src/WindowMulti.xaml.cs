@@ -91,10 +91,15 @@ namespace WpfControlLibrary {
 		private void Render(SolucaoMulti solucao) {
 
 			// Reselecting a known solution restores the problem it was solved from instead of
-			// adding a history entry.
-			if (solucoes.Contains(solucao))
-				multi = solucao.Problema;
-			else {
+			// adding a history entry: a hooked copy, so edits re-solve and the stored entry stays.
+			if (solucoes.Contains(solucao)) {
+				multi = solucao.Problema.Clone();
+				multi.PropertyChanged += Solve;
+				multi.Problemas.CollectionChanged += OnCollectionChanged;
+				multi.Ofertas.CollectionChanged += OnCollectionChanged;
+				HookUpdatesOnItems(multi.Problemas);
+				HookUpdatesOnItems(multi.Ofertas);
+			} else {
 				// Stores a snapshot, so later edits to the live problem don't alter earlier
 				// history.
 				solucao.Problema = solucao.Problema.Clone();
