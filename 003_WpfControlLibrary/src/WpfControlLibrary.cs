@@ -191,6 +191,9 @@ namespace WpfControlLibrary {
             if (System.IO.File.Exists(filePath)) {
                 this.LoadLista(filePath);
             }
+            else {
+                this.updateContext();
+            }
         }
         
         private void LoadLista(string filePath) {
@@ -198,7 +201,7 @@ namespace WpfControlLibrary {
             this.lista = PrecosLista.Load(filePath);
             // LoadLista passes the list's own currency, so the factor is 1 and SetCurrency only
             // refreshes the grid; if that currency is not among the stored rates, the message
-            // shows and the grid is not refreshed.
+            // shows and the grid is refreshed unconverted.
             this.Title = string.Format("{0} ({1}) [{2}]", filePath, this.lista.ModifiedOn, this.lista.Moeda);
             this.SetCurrency(this.lista.Moeda);
             // Cleared last, so the load itself never leaves the window flagged as modified.
@@ -208,6 +211,7 @@ namespace WpfControlLibrary {
         private void SetCurrency(string currency) {
             if ((this.rates.ContainsKey(currency) == false)) {
                 System.Windows.Forms.MessageBox.Show(string.Format(Strings.ResourceManager.GetString("moeda_nao_existente"), currency));
+                this.updateContext();
                 return;
             }
             // The factor must be taken while lista.Moeda still holds the old currency. Rates are 1
@@ -249,6 +253,7 @@ namespace WpfControlLibrary {
             };
             // Any later change to lista marks the window modified, which Window_Closing uses to
             // ask about saving.
+            this.lista.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.Lista_PropertyChanged);
             this.lista.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.Lista_PropertyChanged);
         }
         
@@ -408,11 +413,12 @@ namespace WpfControlLibrary {
             ApplicationCommands.Copy.Execute(null, dataGrid);
             resultadoCSV = (GetData(System.Windows.DataFormats.CommaSeparatedValue) as string);
             this.dataGrid.UnselectAllCells();
-            StreamWriter w = new StreamWriter(sfd.FileName, false, System.Text.Encoding.GetEncoding("windows-1252"));
-            // Every comma becomes a semicolon, including any inside cell text, and the file is
-            // written in windows-1252.
-            w.WriteLine(resultadoCSV.Replace(",", ";"));
-            w.Close();
+            using (StreamWriter w = new StreamWriter(sfd.FileName, false, System.Text.Encoding.GetEncoding("windows-1252"))) {
+                // Every comma becomes a semicolon, including any inside cell text, and the file is
+                // written in windows-1252.
+                w.WriteLine(resultadoCSV.Replace(",", ";"));
+                w.Close();
+            }
         }
         
         private void dataGrid_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
@@ -433,6 +439,8 @@ namespace WpfControlLibrary {
                     // The event arguments are null here; if no path is set, the user goes through
                     // Save As. "No" closes without saving and "Cancel" keeps the window open.
                     this.CommandBinding_Save_Executed(sender, null);
+                    // A cancelled Save As leaves the list unsaved, so the window stays open.
+                    e.Cancel = isModified;
                 }
                 else if ((dialogResult == MsgBoxResult.Cancel)) {
                     e.Cancel = true;
