@@ -168,9 +168,9 @@ namespace WpfControlLibrary {
         /// </summary>
         private bool isModified;
         
-        private System.Collections.Generic.IEnumerable<System.Windows.Controls.MenuItem> MenusCurrencies;
+        private IEnumerable<MenuItem> MenusCurrencies;
         
-        private System.Collections.Generic.Dictionary<string, double> rates;
+        private Dictionary<string, double> rates;
         
         public string FilePath {
             get {
@@ -184,11 +184,11 @@ namespace WpfControlLibrary {
             this.listaUltimaCompra = (ultimaCompra ?? new PrecosLista { Moeda = "EUR" });
             this.listaPrecoMedio = (medio ?? new PrecosLista { Moeda = "EUR" });
             this.rates = this.getStorageRates();
-            this.MenusCurrencies = this.rates.Keys.Select((string name) => new MenuItem {
+            this.MenusCurrencies = this.rates.Keys.Select(name => new MenuItem {
                 Header = name
             });
             this.InitializeComponent();
-            if (System.IO.File.Exists(filePath)) {
+            if (File.Exists(filePath)) {
                 this.LoadLista(filePath);
             }
             else {
@@ -209,42 +209,39 @@ namespace WpfControlLibrary {
         }
         
         private void SetCurrency(string currency) {
-            if ((this.rates.ContainsKey(currency) == false)) {
-                System.Windows.Forms.MessageBox.Show(string.Format(Strings.ResourceManager.GetString("moeda_nao_existente"), currency));
+            if (!this.rates.ContainsKey(currency)) {
+                System.Windows.Forms.MessageBox.Show(string.Format(Strings.moeda_nao_existente, currency));
                 this.updateContext();
                 return;
             }
             // The factor must be taken while lista.Moeda still holds the old currency. Rates are 1
             // / Cambio, so the factor is rates[new] / rates[old]; with an old rate of 1 and a new
             // one of 1.1, every price is multiplied by 1.1.
-            double converter = (1 
-                        / this.rates[this.lista.Moeda] * this.rates[currency]);
+            double factor = 1 / this.rates[this.lista.Moeda] * this.rates[currency];
             // All three lists are scaled by the one factor computed from lista.Moeda, which
             // assumes the last-purchase and average lists always share that currency.
-            this.lista.multiply(converter);
+            this.lista.multiply(factor);
             this.lista.Moeda = currency;
-            this.listaUltimaCompra.multiply(converter);
+            this.listaUltimaCompra.multiply(factor);
             this.listaUltimaCompra.Moeda = currency;
-            this.listaPrecoMedio.multiply(converter);
+            this.listaPrecoMedio.multiply(factor);
             this.listaPrecoMedio.Moeda = currency;
             this.updateContext();
         }
         
         private void updateContext() {
-            System.Collections.Generic.List<GridLine> gridLinesMPs = System.Linq.Enumerable.ToList(System.Linq.Enumerable.ThenBy(System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Select(com.torroria.Storage.MateriasPrimas.Values, delegate(MateriaPrima mp) {
-                return new WpfControlLibrary.GridLine(lista) {
+            List<GridLine> gridLinesMPs = com.torroria.Storage.MateriasPrimas.Values.Select(mp =>
+                new GridLine(lista) {
                     MateriaPrima = mp, 
                     Preco = this.GetPrice(lista, mp.Id), 
                     UltimaCompra = this.GetPrice(listaUltimaCompra, mp.Id), 
                     Medio = this.GetPrice(listaPrecoMedio, mp.Id)
-                };
-            }), delegate(GridLine line) {
+                })
                 // Rows with a price sort before rows without one (true sorts after false, so
                 // descending puts them first); ties are then ordered by numeric Id.
-                return !double.IsNaN(line.Preco);
-            }), delegate(GridLine line) {
-                return line.Id;
-            }));
+                .OrderByDescending(line => !double.IsNaN(line.Preco))
+                .ThenBy(line => line.Id)
+                .ToList();
             this.DataContext = new
             {
                 rates = MenusCurrencies,
@@ -253,16 +250,16 @@ namespace WpfControlLibrary {
             };
             // Any later change to lista marks the window modified, which Window_Closing uses to
             // ask about saving.
-            this.lista.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.Lista_PropertyChanged);
-            this.lista.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.Lista_PropertyChanged);
+            this.lista.PropertyChanged -= this.Lista_PropertyChanged;
+            this.lista.PropertyChanged += this.Lista_PropertyChanged;
         }
         
-        private void Lista_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+        private void Lista_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             this.isModified = true;
         }
         
         private double GetPrice(PrecosLista precos, string mpId) {
-            if ((precos.containsKey(mpId) == false)) {
+            if (!precos.containsKey(mpId)) {
                 // NaN stands for "no price" throughout this window; HideNaNConverter shows it as
                 // an empty cell.
                 return Double.NaN;
@@ -270,20 +267,20 @@ namespace WpfControlLibrary {
             return precos[mpId];
         }
         
-        private void CommandBinding_Open_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
-            Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
+        private void CommandBinding_Open_Executed(object sender, ExecutedRoutedEventArgs e) {
+            OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "Prices (*.prc)|*.prc";
             ofd.InitialDirectory = this.initialDirectory;
-            if ((ofd.ShowDialog() == true)) {
+            if (ofd.ShowDialog() == true) {
                 this.LoadLista(ofd.FileName);
             }
         }
         
-        private void CommandBinding_SaveAs_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
-            Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+        private void CommandBinding_SaveAs_Executed(object sender, ExecutedRoutedEventArgs e) {
+            SaveFileDialog sfd = new SaveFileDialog();
             sfd.Filter = "Prices (*.prc)|*.prc";
             sfd.InitialDirectory = this.initialDirectory;
-            if ((sfd.ShowDialog() == true)) {
+            if (sfd.ShowDialog() == true) {
                 this.filePath = sfd.FileName;
                 // With no file chosen nothing is saved, so the Save/SaveAs pair ends when the
                 // dialog is cancelled.
@@ -291,8 +288,8 @@ namespace WpfControlLibrary {
             }
         }
         
-        private void CommandBinding_Save_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
-            if ((filePath != null)) {
+        private void CommandBinding_Save_Executed(object sender, ExecutedRoutedEventArgs e) {
+            if (filePath != null) {
                 this.lista.save(filePath);
                 this.isModified = false;
                 // Reloading from disk refreshes the title with the new ModifiedOn and rebinds the
@@ -304,7 +301,7 @@ namespace WpfControlLibrary {
             }
         }
         
-        private void CommandBinding_New_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
+        private void CommandBinding_New_Executed(object sender, ExecutedRoutedEventArgs e) {
             this.filePath = null;
             this.lista = new PrecosLista { Moeda = "EUR" };
             this.Title = "New";
@@ -314,12 +311,12 @@ namespace WpfControlLibrary {
             this.updateContext();
         }
         
-        private void CommandBinding_Close_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
+        private void CommandBinding_Close_Executed(object sender, ExecutedRoutedEventArgs e) {
             this.Close();
         }
         
-        private void MenuItem_Currency_Click(object sender, System.Windows.RoutedEventArgs e) {
-            MenuItem eventSender = (e.OriginalSource as MenuItem);
+        private void MenuItem_Currency_Click(object sender, RoutedEventArgs e) {
+            MenuItem eventSender = e.OriginalSource as MenuItem;
             // Unchecking every item before checking the clicked one keeps a single currency
             // checked; the Checked handler then performs the conversion.
             foreach (MenuItem mI in (sender as MenuItem).Items) {
@@ -328,27 +325,25 @@ namespace WpfControlLibrary {
             eventSender.IsChecked = true;
         }
         
-        private void MenuItem_Currency_Checked(object sender, System.Windows.RoutedEventArgs e) {
-            MenuItem eventSender = (e.OriginalSource as MenuItem);
+        private void MenuItem_Currency_Checked(object sender, RoutedEventArgs e) {
+            MenuItem eventSender = e.OriginalSource as MenuItem;
             this.SetCurrency(eventSender.Header.ToString());
         }
         
-        private System.Collections.Generic.Dictionary<string, double> getStorageRates() {
-            return com.torroria.Storage.Moedas.Values.ToDictionary((Moeda m) => 
-                    m.Codigo, (Moeda m) => 
-                    (1 / m.Cambio));
+        private Dictionary<string, double> getStorageRates() {
+            return com.torroria.Storage.Moedas.Values.ToDictionary(m => m.Codigo, m => 1 / m.Cambio);
         }
         
-        private System.Collections.Generic.Dictionary<string, double> getWebRates() {
-            System.Collections.Generic.Dictionary<string, double> rates = new System.Collections.Generic.Dictionary<string, double>();
+        private Dictionary<string, double> getWebRates() {
+            Dictionary<string, double> rates = new Dictionary<string, double>();
             using (WebClient wc = new WebClient()) {
                 try {
-                    JToken jtoken = (JObject.Parse(wc.DownloadString("http://api.fixer.io/latest")) as JToken);
+                    JToken jtoken = JObject.Parse(wc.DownloadString("http://api.fixer.io/latest"));
                     // The base currency gets rate 1 so that other rates are relative to it; if the
                     // download or parse fails, whatever was collected so far, possibly nothing, is
                     // returned.
-                    rates[((string)(jtoken.SelectToken("base")))] = 1;
-                    (jtoken.SelectToken("rates") as IEnumerable<JToken>).Select((JToken e) => (e as JProperty)).ToList().ForEach(delegate(JProperty e) {
+                    rates[(string)jtoken.SelectToken("base")] = 1;
+                    jtoken.SelectToken("rates").Select(e => e as JProperty).ToList().ForEach(e => {
                         rates[e.Name] = (double)e.Value;
                     });
                 }
@@ -359,51 +354,51 @@ namespace WpfControlLibrary {
             return rates;
         }
         
-        private void MenuItem_Edit_Add(object sender, System.Windows.RoutedEventArgs e) {
-            string value = Microsoft.VisualBasic.Interaction.InputBox("Value", "", "", -1, -1);
+        private void MenuItem_Edit_Add(object sender, RoutedEventArgs e) {
+            string value = Interaction.InputBox("Value", "", "", -1, -1);
             // Input that does not parse as a double, including a cancelled box, leaves the list
             // unchanged.
             try {
                 this.lista.add(double.Parse(value));
                 this.updateContext();
             }
-            catch (Exception ex) {
+            catch (Exception) {
             }
         }
         
-        private void MenuItem_Edit_Multiply(object sender, System.Windows.RoutedEventArgs e) {
-            string value = Microsoft.VisualBasic.Interaction.InputBox("Value", "", "", -1, -1);
+        private void MenuItem_Edit_Multiply(object sender, RoutedEventArgs e) {
+            string value = Interaction.InputBox("Value", "", "", -1, -1);
             try {
                 this.lista.multiply(double.Parse(value));
                 this.updateContext();
             }
-            catch (Exception ex) {
+            catch (Exception) {
             }
         }
         
-        private void MenuItem_Export_PDF(object sender, System.Windows.RoutedEventArgs e) {
-            Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+        private void MenuItem_Export_PDF(object sender, RoutedEventArgs e) {
+            SaveFileDialog sfd = new SaveFileDialog();
             sfd.Filter = "PDF (*.pdf)|*.pdf";
             sfd.InitialDirectory = com.torroria.UIHelper.Settings.Default.caminhoExport;
             sfd.FileName = Path.GetFileNameWithoutExtension(this.filePath);
-            if ((sfd.ShowDialog() == false)) {
+            if (sfd.ShowDialog() == false) {
                 return;
             }
             com.torroria.ListagemPrecos listagem = new com.torroria.ListagemPrecos();
             // Entries holding NaN are removed from lista itself before export, not from a copy, so
             // they are gone from the list after the PDF is written.
-            this.lista.Precos = this.lista.Precos.Where((KeyValuePair<string, double> p) => !double.IsNaN(p.Value)).ToDictionary((KeyValuePair<string, double> p) => p.Key, (KeyValuePair<string, double> p) => p.Value);
+            this.lista.Precos = this.lista.Precos.Where(p => !double.IsNaN(p.Value)).ToDictionary(p => p.Key, p => p.Value);
             listagem.addPrecos(lista);
             listagem.ToPDF(sfd.FileName);
             com.torroria.UIHelper.Utils.NewPDFGenerated(sfd.FileName);
         }
         
-        private void MenuItem_Export_CSV(object sender, System.Windows.RoutedEventArgs e) {
-            Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+        private void MenuItem_Export_CSV(object sender, RoutedEventArgs e) {
+            SaveFileDialog sfd = new SaveFileDialog();
             sfd.Filter = "CSV (*.csv)|*.csv";
             sfd.InitialDirectory = com.torroria.UIHelper.Settings.Default.caminhoExport;
             string resultadoCSV;
-            if ((sfd.ShowDialog() == false)) {
+            if (sfd.ShowDialog() == false) {
                 return;
             }
             // The grid is copied through the clipboard with headers to get its CSV text, which
@@ -411,7 +406,7 @@ namespace WpfControlLibrary {
             this.dataGrid.SelectAll();
             this.dataGrid.ClipboardCopyMode = DataGridClipboardCopyMode.IncludeHeader;
             ApplicationCommands.Copy.Execute(null, dataGrid);
-            resultadoCSV = (GetData(System.Windows.DataFormats.CommaSeparatedValue) as string);
+            resultadoCSV = GetData(DataFormats.CommaSeparatedValue) as string;
             this.dataGrid.UnselectAllCells();
             using (StreamWriter w = new StreamWriter(sfd.FileName, false, System.Text.Encoding.GetEncoding("windows-1252"))) {
                 // Every comma becomes a semicolon, including any inside cell text, and the file is
@@ -421,28 +416,28 @@ namespace WpfControlLibrary {
             }
         }
         
-        private void dataGrid_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
-            System.Windows.Controls.DataGrid eventSender = (sender as System.Windows.Controls.DataGrid);
-            if ((Key.Delete == e.Key)) {
+        private void dataGrid_PreviewKeyDown(object sender, KeyEventArgs e) {
+            DataGrid eventSender = sender as DataGrid;
+            if (Key.Delete == e.Key) {
                 foreach (DataGridCellInfo info in eventSender.SelectedCells) {
-                    if ((info.Column.SortMemberPath == "Preco")) {
-                        ((GridLine)(info.Item)).Preco = Double.NaN;
+                    if (info.Column.SortMemberPath == "Preco") {
+                        ((GridLine)info.Item).Preco = Double.NaN;
                     }
                 }
             }
         }
         
-        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
+        private void Window_Closing(object sender, CancelEventArgs e) {
             if (isModified) {
-                MsgBoxResult dialogResult = Microsoft.VisualBasic.Interaction.MsgBox(Strings.saveChangesQuestion, MsgBoxStyle.YesNoCancel, "TorroRia");
-                if ((dialogResult == MsgBoxResult.Yes)) {
+                MsgBoxResult dialogResult = Interaction.MsgBox(Strings.saveChangesQuestion, MsgBoxStyle.YesNoCancel, "TorroRia");
+                if (dialogResult == MsgBoxResult.Yes) {
                     // The event arguments are null here; if no path is set, the user goes through
                     // Save As. "No" closes without saving and "Cancel" keeps the window open.
                     this.CommandBinding_Save_Executed(sender, null);
                     // A cancelled Save As leaves the list unsaved, so the window stays open.
                     e.Cancel = isModified;
                 }
-                else if ((dialogResult == MsgBoxResult.Cancel)) {
+                else if (dialogResult == MsgBoxResult.Cancel) {
                     e.Cancel = true;
                 }
             }
@@ -452,7 +447,7 @@ namespace WpfControlLibrary {
     /// <summary>
     /// Classe para usar nos Bindings da Janela de <see cref="WindowPrecos"/>
     /// </summary>
-    class GridLine : com.torroria.domain.Abstract.ObservableObject
+    class GridLine : ObservableObject
     {
         private PrecosLista lista;
     
@@ -528,49 +523,47 @@ namespace WpfControlLibrary {
     
     public partial class WindowPrecosManagement : WindowBase {
         
-        private System.Collections.Generic.IList<UnProd> unProds;
+        private IList<UnProd> unProds;
         
-        private System.Collections.Generic.IList<Price> prices1;
+        private IList<Price> prices1;
         
-        private System.Collections.Generic.IList<Price> prices2;
+        private IList<Price> prices2;
         
         public WindowPrecosManagement(string locPath) {
             this.InitializeComponent();
             // Only folders under "data" that contain user.dat are listed; folders named with an
             // integer come first in numeric order, others after them with Int32.MaxValue as key.
-            this.unProds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(System.IO.Directory.EnumerateDirectories((locPath + "\\data")), delegate(string path) {
-                return System.IO.File.Exists((path + "\\user.dat"));
-            }), delegate(string p) {
+            this.unProds = Directory.EnumerateDirectories(locPath + "\\data").Where(path => File.Exists(path + "\\user.dat")).OrderBy(p => {
                 int idx = 0;
-                if (int.TryParse(System.IO.Path.GetFileName(p), out idx)) {
+                if (int.TryParse(Path.GetFileName(p), out idx)) {
                     return idx;
                 }
-                return System.Int32.MaxValue;
-            }), delegate(string path) {
+                return int.MaxValue;
+            }).Select(path => {
                 // The displayed name is taken from up to 40 bytes of user.dat after its first 4
                 // bytes, decoded with the system default encoding.
-                byte[] name = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(System.Linq.Enumerable.Skip(System.IO.File.ReadAllBytes((path + "\\user.dat")), 4), 40));
-                return new WpfControlLibrary.UnProd { Name = (System.IO.Path.GetFileName(path) + (" - " + System.Text.Encoding.Default.GetString(name))), Path = path, Id = System.IO.Path.GetFileName(path) };
-            }));
+                byte[] name = File.ReadAllBytes(path + "\\user.dat").Skip(4).Take(40).ToArray();
+                return new UnProd { Name = Path.GetFileName(path) + " - " + System.Text.Encoding.Default.GetString(name), Path = path, Id = Path.GetFileName(path) };
+            }).ToList();
             this.update();
         }
         
-        private void ComboBox_SelectionChanged_1(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
+        private void ComboBox_SelectionChanged_1(object sender, SelectionChangedEventArgs e) {
             // Reads only the first newly selected unit.
-            UnProd selected = (e.AddedItems[0] as UnProd);
+            UnProd selected = e.AddedItems[0] as UnProd;
             this.prices1 = selected.getPrices();
             this.update();
         }
         
-        private void ComboBox_SelectionChanged_2(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
-            UnProd selected = (e.AddedItems[0] as UnProd);
+        private void ComboBox_SelectionChanged_2(object sender, SelectionChangedEventArgs e) {
+            UnProd selected = e.AddedItems[0] as UnProd;
             this.prices2 = selected.getPrices();
             this.update();
         }
         
-        private void Button_Click_Copy_1(object sender, System.Windows.RoutedEventArgs e) {
-            UnProd destination = (this.combo2.SelectedItem as UnProd);
-            if (((destination == null) || (this.prices1 == null))) {
+        private void Button_Click_Copy_1(object sender, RoutedEventArgs e) {
+            UnProd destination = this.combo2.SelectedItem as UnProd;
+            if (destination == null || this.prices1 == null) {
                 return;
             }
             // After copying, the destination's list is reloaded from disk so new files show.
@@ -579,9 +572,9 @@ namespace WpfControlLibrary {
             this.update();
         }
         
-        private void Button_Click_Copy_2(object sender, System.Windows.RoutedEventArgs e) {
-            UnProd destination = (this.combo1.SelectedItem as UnProd);
-            if (((destination == null) || (this.prices2 == null))) {
+        private void Button_Click_Copy_2(object sender, RoutedEventArgs e) {
+            UnProd destination = this.combo1.SelectedItem as UnProd;
+            if (destination == null || this.prices2 == null) {
                 return;
             }
             this.copy(this.prices2, destination);
@@ -589,34 +582,34 @@ namespace WpfControlLibrary {
             this.update();
         }
         
-        private void Button_Click_Delete_2(object sender, System.Windows.RoutedEventArgs e) {
-            if ((this.combo2.SelectedIndex == -1)) {
+        private void Button_Click_Delete_2(object sender, RoutedEventArgs e) {
+            if (this.combo2.SelectedIndex == -1) {
                 return;
             }
-            UnProd selected = (this.combo2.SelectedItem as UnProd);
+            UnProd selected = this.combo2.SelectedItem as UnProd;
             // The selected files are deleted from disk and the same unit's list is then reloaded.
             this.delete(this.prices2);
             this.prices2 = selected.getPrices();
             this.update();
         }
         
-        private void Button_Click_Delete_1(object sender, System.Windows.RoutedEventArgs e) {
-            if ((this.combo1.SelectedIndex == -1)) {
+        private void Button_Click_Delete_1(object sender, RoutedEventArgs e) {
+            if (this.combo1.SelectedIndex == -1) {
                 return;
             }
-            UnProd selected = (this.combo1.SelectedItem as UnProd);
+            UnProd selected = this.combo1.SelectedItem as UnProd;
             this.delete(this.prices1);
             this.prices1 = selected.getPrices();
             this.update();
         }
         
-        private void copy(System.Collections.Generic.IList<Price> prices, UnProd unProdDest) {
+        private void copy(IList<Price> prices, UnProd unProdDest) {
             try {
-                prices.Where((Price p) => p.IsSelected).ToList().ForEach(delegate(Price p) {
+                prices.Where(p => p.IsSelected).ToList().ForEach(p => {
                     // File.Copy is called without overwrite, so an existing name in the
                     // destination throws; the copy stops at the first failure, and files already
                     // copied stay.
-                    System.IO.File.Copy(p.Path, (unProdDest.Path + ("\\prices\\" + System.IO.Path.GetFileName(p.Path))));
+                    File.Copy(p.Path, unProdDest.Path + "\\prices\\" + Path.GetFileName(p.Path));
                 });
             }
             catch (Exception ex) {
@@ -624,12 +617,12 @@ namespace WpfControlLibrary {
             }
         }
         
-        private void delete(System.Collections.Generic.IList<Price> prices) {
+        private void delete(IList<Price> prices) {
             try {
-                prices.Where((Price p) => p.IsSelected).ToList().ForEach(delegate(Price p) {
+                prices.Where(p => p.IsSelected).ToList().ForEach(p => {
                     // As with copy, the first failing delete stops the rest, and earlier deletes
                     // are not undone.
-                    System.IO.File.Delete(p.Path);
+                    File.Delete(p.Path);
                 });
             }
             catch (Exception ex) {
@@ -647,43 +640,43 @@ namespace WpfControlLibrary {
         }
         
         public void setUnProd1(string unProdId1) {
-            this.setUpProd(unProdId1, this.combo1);
+            this.setUnProd(unProdId1, this.combo1);
         }
         
         public void setUnProd2(string unProdId2) {
-            this.setUpProd(unProdId2, this.combo2);
+            this.setUnProd(unProdId2, this.combo2);
         }
         
-        private void setUpProd(string unProdId, System.Windows.Controls.ComboBox cb) {
+        private void setUnProd(string unProdId, ComboBox cb) {
             // An unknown Id leaves the combo box selection unchanged.
-            UnProd unProd = this.unProds.FirstOrDefault((UnProd u) => (u.Id == unProdId));
-            if ((unProd != null)) {
+            UnProd unProd = this.unProds.FirstOrDefault(u => u.Id == unProdId);
+            if (unProd != null) {
                 cb.SelectedItem = unProd;
             }
         }
         
-        private void Button_Click(object sender, System.Windows.RoutedEventArgs e) {
-            Price price = ((sender as System.Windows.Controls.Button).DataContext as Price);
+        private void Button_Click(object sender, RoutedEventArgs e) {
+            Price price = (sender as Button).DataContext as Price;
             PrecosLista ultimaCompra = null;
             PrecosLista medio = null;
             // The last-purchase and average lists are read from the "stocks" folder next to the
             // folder holding the price file; either may be absent, and WindowPrecos then starts it
             // empty.
-            string ultimaCompraPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(price.Path), "..", "stocks", "_u_compra.prc");
-            string medioPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(price.Path), "..", "stocks", "_p_m_c.prc");
-            if (System.IO.File.Exists(ultimaCompraPath)) {
+            string ultimaCompraPath = Path.Combine(Path.GetDirectoryName(price.Path), "..", "stocks", "_u_compra.prc");
+            string medioPath = Path.Combine(Path.GetDirectoryName(price.Path), "..", "stocks", "_p_m_c.prc");
+            if (File.Exists(ultimaCompraPath)) {
                 ultimaCompra = PrecosLista.Load(ultimaCompraPath);
             }
-            if (System.IO.File.Exists(medioPath)) {
+            if (File.Exists(medioPath)) {
                 medio = PrecosLista.Load(medioPath);
             }
             // The editor is modal, so both lists are reloaded only after it closes, picking up any
             // save made there.
-            new WindowPrecos(System.IO.Path.GetDirectoryName(price.Path), price.Path, ultimaCompra, medio).ShowDialog();
-            if ((this.combo1.SelectedItem != null)) {
+            new WindowPrecos(Path.GetDirectoryName(price.Path), price.Path, ultimaCompra, medio).ShowDialog();
+            if (this.combo1.SelectedItem != null) {
                 this.prices1 = (this.combo1.SelectedItem as UnProd).getPrices();
             }
-            if ((this.combo2.SelectedItem != null)) {
+            if (this.combo2.SelectedItem != null) {
                 this.prices2 = (this.combo2.SelectedItem as UnProd).getPrices();
             }
             this.update();
