@@ -109,11 +109,11 @@ namespace WpfControlLibrary {
 			var historico = new List<ViewHistory>();
 			// Starts from the first cost, so row 1 shows a difference of 0; e.g. costs 100, 90, 95
 			// give 0, -10, +5.
-			double custo = solucoes.ElementAt(0).CustoTotal;
+			double custo = solucoes[0].CustoTotal;
 
 			for (int i = 0; i < solucoes.Count; i++) {
 
-				SolucaoMulti s = solucoes.ElementAt(i);
+				SolucaoMulti s = solucoes[i];
 				historico.Add(new ViewHistory {
 					Diff = s.CustoTotal - custo,
 					Solucao = s,

@@ -104,7 +104,7 @@ namespace WpfControlLibrary
         {
             Mass m;
             // Empty text goes back to the source as is, without parsing.
-            if (value as string is string s && s == string.Empty)
+            if (value is string s && s == string.Empty)
             {
                 return new object[] { value };
             }
@@ -135,9 +135,7 @@ namespace WpfControlLibrary
             Double number = Double.Parse(values[0].ToString());
             MassUnit unit = (MassUnit)values[1];
             // Converts an amount in the given unit to kilograms: 500 with unit gram gives 0.5.
-            Double kgs = Mass.From(number, unit).Kilograms;
-
-            return kgs;
+            return Mass.From(number, unit).Kilograms;
 
         }
 
