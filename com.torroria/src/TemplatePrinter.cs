@@ -188,7 +188,7 @@
 
             protected override Dictionary<string, object> GetData()
             {
-                return Utils.ObjectToDictonary(Problema);
+                return Utils.ObjectToDictionary(Problema);
             }
         }
         [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDual)]
@@ -220,7 +220,7 @@
                     .ToList();
 
                 // Converter para dictionary
-                var dictionary = Utils.ObjectToDictonary(solucao);
+                var dictionary = Utils.ObjectToDictionary(solucao);
                 // Tirar sensibilidades
                 if (!addSensibilidades)
                 {
@@ -285,7 +285,7 @@
 
         internal class Utils
         {
-            public static Dictionary<string, object> ObjectToDictonary(object obj)
+            public static Dictionary<string, object> ObjectToDictionary(object obj)
             {
                 var dictionaryFields = obj.GetType().GetFields().ToDictionary(field => field.Name, field => field.GetValue(obj));
                 var dictionaryProperties = obj.GetType().GetProperties().ToDictionary(prop => prop.Name, prop => prop.GetValue(obj));
